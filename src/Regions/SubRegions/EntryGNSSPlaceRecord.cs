@@ -1,0 +1,26 @@
+/*
+ * Reads a GNSS position entry: a TimeReal timestamp followed by the coordinates that ReadGPS turns
+ * into a GPSCoordinate. PlaceRecord reads this entry only when the Gen2v2 hint is set.
+ */
+using ZalroTo.CardReader.Core.Extensions;
+using ZalroTo.CardReader.Core.Regions.BaseRegions;
+
+namespace ZalroTo.CardReader.Core.Regions.SubRegions;
+
+public class EntryGNSSPlaceRecord : BaseSubRegion
+{
+    public EntryGNSSPlaceRecord(CustomBinaryReader reader) : base(reader)
+    {
+    }
+
+    public DateTime TimeStamp { get; set; }
+
+    public GPSCoordinate GeoCoordinates { get; set; }
+
+    protected override void ProcessInternalData(CustomBinaryReader reader)
+    {
+        TimeStamp = reader.ReadTimeReal();
+
+        GeoCoordinates = reader.ReadGPS();
+    }
+}
