@@ -154,7 +154,7 @@ public static class DriverCardDocumentMapper
                 result.Add(new ActivityInterval(
                     StartUtc : start,
                     EndUtc   : end,
-                    Activity : aci.Activity,
+                    ActivityType: aci.Activity,
                     Slot     : (int)aci.Slot,
                     Status   : (int)aci.Status,
                     Inserted : aci.Inserted));
@@ -182,11 +182,11 @@ public static class DriverCardDocumentMapper
                 : null;
 
             result.Add(new CardEventRecord(
-                EventType           : (int)ev.EventType,
-                EventBeginTime      : ev.EventBeginTime,
-                EventEndTime        : ev.EventEndTime,
-                VehicleRegNation    : nationIso,
-                VehicleRegNumber    : vehicleReg?.VehicleRegistrationNumber));
+                TypeRaw             : (int)ev.EventType,
+                BeginUtc            : ev.EventBeginTime,
+                EndUtc              : ev.EventEndTime,
+                VehicleNation       : nationIso,
+                VehicleNumber       : vehicleReg?.VehicleRegistrationNumber));
         }
 
         return result;
@@ -211,13 +211,13 @@ public static class DriverCardDocumentMapper
                 : null;
 
             result.Add(new VehicleUseRecord(
-                Nation      : nationIso ?? string.Empty,
-                Number      : reg?.VehicleRegistrationNumber ?? "UNKNOWN",
-                FirstUse    : veh.VehicleFirstUse,
-                LastUse     : veh.VehicleLastUse,
+                RegistrationNation: nationIso ?? string.Empty,
+                RegistrationNumber: reg?.VehicleRegistrationNumber ?? "UNKNOWN",
+                FirstUseUtc : veh.VehicleFirstUse,
+                LastUseUtc  : veh.VehicleLastUse,
                 OdometerBegin: (long)veh.VehicleOdometerBegin,
                 OdometerEnd : (long)veh.VehicleOdometerEnd,
-                Distance    : (long)veh.Distance,
+                DistanceKm  : (long)veh.Distance,
                 Vin         : string.IsNullOrEmpty(vin) ? null : vin));
         }
 
@@ -250,8 +250,8 @@ public static class DriverCardDocumentMapper
             if (rec is null) continue;
             var geo = rec.Gnss?.GeoCoordinates ?? Array.Empty<byte>();
             result.Add(new BorderCrossingItem(
-                TimeStampUtc : rec.TimeStampUtc,
-                GeoCoordinates: geo));
+                Date         : rec.TimeStampUtc,
+                GeoRawBytes  : geo));
         }
 
         return result;
@@ -270,7 +270,7 @@ public static class DriverCardDocumentMapper
 
             var gps = rec.Gnss.GPSCoordinates;
             result.Add(new LoadUnloadItem(
-                EventTimeStampUtc: rec.TimeStampUtc,
+                Date             : rec.TimeStampUtc,
                 Latitude         : gps.Latitude,
                 Longitude        : gps.Longitude,
                 Accuracy         : (ushort)gps.Accuracy));
@@ -290,7 +290,7 @@ public static class DriverCardDocumentMapper
         {
             if (rec is null) continue;
             result.Add(new LoadTypeItem(
-                EventTimeStampUtc: rec.TimeStampUtc,
+                Date             : rec.TimeStampUtc,
                 LoadType         : rec.LoadType));
         }
 
@@ -310,12 +310,12 @@ public static class DriverCardDocumentMapper
 
             var gps = rec.GPSCoordinates;
             result.Add(new GnssPlaceItem(
-                TimeStampUtc: rec.TimeStampUtc,
+                Date        : rec.TimeStampUtc,
                 Latitude    : gps.Latitude,
                 Longitude   : gps.Longitude,
                 Accuracy    : (ushort)gps.Accuracy,
                 Odometer    : (long)rec.Odometer,
-                Timezone    : TimeSpan.Zero));
+                EngineRunningTime: TimeSpan.Zero));
         }
 
         return result;

@@ -71,7 +71,7 @@ internal static class BCDHelper
     /// <exception cref="ArgumentNullException">
     /// Thrown if <paramref name="values"/> is null
     /// </exception>
-    public static string ToHexString(byte[] values)
+    public static string ToHexString(this byte[] values)
     {
         ArgumentNullException.ThrowIfNull(values);
 

@@ -72,7 +72,7 @@ public class ApplicationIdentification : ElementaryRegion
         try
         {
             TypeOfTachographCardId = reader.ReadByte();
-            if (RegionType != RegionType.Driver)
+            if (!IsGen2)
             {
                 CardStructureVersion = reader.ReadUInt16MsbFirst();
                 NumberOfEventsPerType = reader.ReadByte();

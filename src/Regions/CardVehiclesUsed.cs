@@ -91,7 +91,7 @@ namespace ZalroTo.CardReader.Core.Regions
 
             // VIN is only present in Gen2 cards.
             if (GlobalHints.Generation
-                is CardGeneration.Generation2 or CardGeneration.Generation2v2)
+                is CardGeneration.Gen2_V1 or CardGeneration.Gen2_V2)
             {
                 // For other generations the VIN is never read and stays null.
                 VehicleIdentificationNumber = reader.ReadString(17);

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using ZalroTo.CardReader.Core.Common.Enums;
-using ZalroTo.CardReader.Core.Common.Models;
-using ZalroTo.CardReader.Core.Common.Models.DDD;
 using ZalroTo.CardReader.Core.Helpers;
 
 namespace ZalroTo.CardReader.Core.Regions

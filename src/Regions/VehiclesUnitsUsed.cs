@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using ZalroTo.CardReader.Core.Common.Enums;
-using ZalroTo.CardReader.Core.Common.Models;
-using ZalroTo.CardReader.Core.Common.Models.DDD;
 using ZalroTo.CardReader.Core.RegionModel;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 using ZalroTo.CardReader.Core.Helpers;

@@ -1,5 +1,3 @@
-using ZalroTo.CardReader.Core.Resolvers;
-
 namespace ZalroTo.CardReader.Core.Common.Enums;
 
 /// <summary>

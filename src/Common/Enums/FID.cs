@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using ZalroTo.CardReader.Core.Resolvers;
 
 namespace ZalroTo.CardReader.Core.Common.Enums;
 

@@ -61,9 +61,9 @@ public sealed class DirFile
                         catch (InvalidDataException ex)
                         {
                             diagnostics?.Warn(
-                                file: "EF.DIR",
+                                region: "EF.DIR",
                                 field: "innerTLV",
-                                offset: 0,
+                                rawValue: 0,
                                 message: $"Malformed inner TLV ignored: {ex.Message}");
                             continue; // skip this AID entry
                         }
@@ -96,9 +96,9 @@ public sealed class DirFile
         catch (InvalidDataException ex)
         {
             diagnostics?.Warn(
-                file: "EF.DIR",
+                region: "EF.DIR",
                 field: "topLevelTLV",
-                offset: 0,
+                rawValue: 0,
                 message: $"Top-level TLV parsing failed: {ex.Message}");
         }
 

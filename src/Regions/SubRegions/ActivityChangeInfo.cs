@@ -3,7 +3,6 @@
  * time on the record's day. CardActivityDailyRecord later overwrites End, so that each change
  * lasts until the next one begins.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Common.Enums;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 

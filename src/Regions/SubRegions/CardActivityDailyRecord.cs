@@ -4,7 +4,6 @@
  * built against the day, so its start falls on that date. The loop then chains the ends, so every
  * change runs until the next one starts and the last one runs to the end of the day.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

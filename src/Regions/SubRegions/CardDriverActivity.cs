@@ -5,7 +5,6 @@
  * newest record without disturbing the read position. The main loop then reads records in order
  * until one has the same daily presence counter, filling CardActivityDailyRecords.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.RegionModel;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 

@@ -3,7 +3,6 @@
  * the registration sub-region and a BCD block counter. A 17-character VIN is also read when the
  * underlying stream is long enough.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

@@ -2,7 +2,6 @@
  * Reads the holder's surname and first names as name strings, then a birth date in the Datef form,
  * then a two-character preferred language code, all in that order from the shared reader.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

@@ -3,7 +3,6 @@
  * sub-region, the issuing authority name, and three TimeReal dates for issue, validity start and
  * expiry.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

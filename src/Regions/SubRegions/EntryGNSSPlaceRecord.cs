@@ -2,7 +2,6 @@
  * Reads a GNSS position entry: a TimeReal timestamp followed by the coordinates that ReadGPS turns
  * into a GPSCoordinate. PlaceRecord reads this entry only when the Gen2v2 hint is set.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;
@@ -15,7 +14,7 @@ public class EntryGNSSPlaceRecord : BaseSubRegion
 
     public DateTime TimeStamp { get; set; }
 
-    public GPSCoordinate GeoCoordinates { get; set; }
+    public Regions.GPSCoordinate GeoCoordinates { get; set; }
 
     protected override void ProcessInternalData(CustomBinaryReader reader)
     {

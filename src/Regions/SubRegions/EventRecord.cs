@@ -2,7 +2,6 @@
  * Reads one event record: a type byte, begin and end times as TimeReal, then the vehicle
  * registration sub-region, all consumed in sequence from the shared reader.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

@@ -3,7 +3,6 @@
  * hidden from editor completion, and its obsolete message points uses to the type of the same name
  * in the Models namespace.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

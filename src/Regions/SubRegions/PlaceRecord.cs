@@ -4,7 +4,6 @@
  * codes into an entry type name, the country's ISO code and display name, and a region name that
  * is given only for Spain.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Helpers;
 using ZalroTo.CardReader.Core.RegionModel;
 using ZalroTo.CardReader.Core.Common.Enums;

@@ -2,7 +2,6 @@
  * Reads a vehicle's registration nation as one byte, followed by the registration number that
  * ReadInternationalString decodes. Other regions embed this type to read these two fields in line.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;

@@ -2,7 +2,6 @@
  * Reads a vehicle unit entry in order: a TimeReal timestamp, a manufacturer code byte, a device id
  * byte, and a 32-bit little-endian software version kept as the raw number.
  */
-using ZalroTo.CardReader.Core.Extensions;
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 
 namespace ZalroTo.CardReader.Core.Regions.SubRegions;
