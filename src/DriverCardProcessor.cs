@@ -75,12 +75,11 @@ public class DriverCardProcessor : IDriverCardProcessor
                     continue;
                 }
 
-                // Rewind to the start of the block
-                _reader.BaseStream.Position = startPosition;
-
                 // Try known block types first (Gen1 and Gen2 data)
                 if (blockType == 0 || blockType == 2)
                 {
+                    // Rewind to the start of the block
+                    _reader.BaseStream.Position = startPosition;
                     try
                     {
                         ElementaryRegion elementaryRegion = RegionFactory.Create(fidHex, _reader, _context);

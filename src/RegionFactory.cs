@@ -19,7 +19,7 @@ public static class RegionFactory
     { "0x0502", (reader, _) => new EventsData(reader) },
     { "0x0503", (reader, context) => new FaultsData(reader, context) },
     { "0x0504", (reader, context) => new CardDriverActivity(reader, context) },
-    { "0x0505", (reader, context) => new VehiclesUnitsUsed(reader, context) },
+    { "0x0505", (reader, _) => new CardVehiclesUsed(reader) },
     { "0x0506", (reader, _) => new CardPlaceDailyWorkPeriod(reader) },
     { "0x0507", (reader, _) => new CurrentUse(reader) },
     { "0x0508", (reader, _) => new ControlActivityDataRecord(reader) },

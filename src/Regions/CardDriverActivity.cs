@@ -34,10 +34,10 @@ namespace ZalroTo.CardReader.Core.Regions
         public uint PointerNewestRecord { get; set; }
 
         /// <summary>
-        /// Taken from the shared parse context and 0 when no length was recorded; the parsing below
-        /// does not use it.
+        /// Taken from the global hints and 0 when no length was recorded; the parsing below does
+        /// not use it.
         /// </summary>
-        public int ActivityDailyRecordsLength => _context.Diagnostics.ActivityStructureLength ?? 0;
+        public int ActivityDailyRecordsLength => GlobalHints.ActivityStructureLength ?? 0;
 
         protected override void ProcessInternalData(CustomBinaryReader reader)
         {

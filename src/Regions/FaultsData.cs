@@ -28,7 +28,7 @@ public class FaultsData : ElementaryRegion
     /// <param name="reader"></param>
     protected override void ProcessInternalData(CustomBinaryReader reader)
     {
-        for (var i = 0; i < _context.Diagnostics.NoOfFaultsPerType; i++)
+        for (var i = 0; i < GlobalHints.NoOfFaultsPerType; i++)
             Faults.Add(new Fault
             {
                 FaultType = reader.ReadByte(),

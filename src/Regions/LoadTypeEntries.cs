@@ -6,12 +6,11 @@ namespace ZalroTo.CardReader.Core.Regions;
 public class LoadTypeEntries : BaseRegions.ElementaryRegion
 {
 	private readonly ParseContext _context;
-	private readonly List<CardLoadTypeEntry> _records;
+	private readonly List<CardLoadTypeEntry> _records = new();
 
 	public LoadTypeEntries(CustomBinaryReader reader, ParseContext context) : base(reader)
 	{
 		_context = context;
-		_records = new List<CardLoadTypeEntry>();
 	}
 
 	public ushort NewestRecordIndex { get; private set; }
@@ -19,7 +18,7 @@ public class LoadTypeEntries : BaseRegions.ElementaryRegion
 
 	protected override void ProcessInternalData(CustomBinaryReader reader)
 	{
-		var capacity = _context.Diagnostics.NoOfLoadTypeEntryRecords ?? 0;
+		var capacity = GlobalHints.NoOfLoadTypeEntryRecords ?? 0;
 		NewestRecordIndex = reader.ReadUInt16MsbFirst();
 		_records.Clear();
 

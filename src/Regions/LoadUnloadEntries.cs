@@ -6,12 +6,11 @@ namespace ZalroTo.CardReader.Core.Regions;
 public class LoadUnloadEntries : BaseRegions.ElementaryRegion
 {
 	private readonly ParseContext _context;
-	private readonly List<CardLoadUnloadRecord> _records;
+	private readonly List<CardLoadUnloadRecord> _records = new();
 
 	public LoadUnloadEntries(CustomBinaryReader reader, ParseContext context) : base(reader)
 	{
 		_context = context;
-		_records = new List<CardLoadUnloadRecord>();
 	}
 
 	public ushort NewestRecordIndex { get; private set; }
@@ -19,7 +18,7 @@ public class LoadUnloadEntries : BaseRegions.ElementaryRegion
 
 	protected override void ProcessInternalData(CustomBinaryReader reader)
 	{
-		var capacity = _context.Diagnostics.NoOfLoadUnloadRecords ?? 0;
+		var capacity = GlobalHints.NoOfLoadUnloadRecords ?? 0;
 		NewestRecordIndex = reader.ReadUInt16MsbFirst();
 		_records.Clear();
 

@@ -21,7 +21,7 @@ namespace ZalroTo.CardReader.Core.Regions
         {
             VehicleUnitNewestPointerRecord = reader.ReadUInt16MsbFirst();
 
-            for (int i = _context.Diagnostics.NoOfCardVehicleUnitRecords ?? 0; i > 0; i--)
+            for (int i = GlobalHints.NoOfCardVehicleUnitRecords ?? 0; i > 0; i--)
             {
                 VehicleUnitRecords.Add(new VehicleUnitRecord(reader));
             }
