@@ -5,7 +5,6 @@
  */
 using System.Text;
 using ZalroTo.CardReader.Core.Contracts;
-using ZalroTo.CardReader.Core.Documents;
 
 // GlobalHints is static: cards must not be parsed in parallel.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -1,4 +1,3 @@
-using System.IO;
 using ZalroTo.CardReader.Core.Common.Enums;
 using ZalroTo.CardReader.Core.Helpers;
 using ZalroTo.CardReader.Core.Regions;
