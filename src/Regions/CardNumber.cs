@@ -13,20 +13,19 @@ namespace ZalroTo.CardReader.Core.Regions
             : base(reader)
         { }
 
-        public string DriverIdentification { get; set; }
+        private string _driverIdentification;
 
-        public string DriverCardReplacementIndex { get; set; }
+        private string _replacementIndex;
 
-        public string DriverCardRenewalIndex { get; set; }
+        private string _renewalIndex;
 
-        public override string ToString()
-            => DriverIdentification + DriverCardReplacementIndex + DriverCardRenewalIndex;
+        public override string ToString() => _driverIdentification + _replacementIndex + _renewalIndex;
 
         protected override void ProcessInternalData(CustomBinaryReader reader)
         {
-            DriverIdentification = reader.ReadString(14);
-            DriverCardReplacementIndex = reader.ReadString(1);
-            DriverCardRenewalIndex = reader.ReadString(1);
+            _driverIdentification = reader.ReadString(14);
+            _replacementIndex = reader.ReadString(1);
+            _renewalIndex = reader.ReadString(1);
         }
     }
 }
