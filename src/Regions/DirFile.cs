@@ -102,12 +102,19 @@ public class DirFile
                         Array.Copy(span, i + 2, inner, 0, L);
                         var itlv = new TlvReader(inner);
                         byte[]? aidBytes = null; byte[]? labelBytes = null; int? pri = null; byte[]? disc = null;
-                        foreach (var (t2, v2) in itlv.EnumerateTopLevel())
+                        try
                         {
-                            if (t2 == 0x4F) aidBytes = v2;
-                            else if (t2 == 0x50) labelBytes = v2;
-                            else if (t2 == 0x87) { int val = 0; for (int q = 0; q < v2.Length; q++) val = (val << 8) | v2[q]; pri = val; }
-                            else if (t2 == 0x73) disc = v2;
+                            foreach (var (t2, v2) in itlv.EnumerateTopLevel())
+                            {
+                                if (t2 == 0x4F) aidBytes = v2;
+                                else if (t2 == 0x50) labelBytes = v2;
+                                else if (t2 == 0x87) { int val = 0; for (int q = 0; q < v2.Length; q++) val = (val << 8) | v2[q]; pri = val; }
+                                else if (t2 == 0x73) disc = v2;
+                            }
+                        }
+                        catch (System.IO.InvalidDataException)
+                        {
+                            continue; // not a template: go on scanning
                         }
                         if (aidBytes != null)
                         {

@@ -17,6 +17,10 @@ public class StandaloneParserTests
     private static readonly byte[] MalformedDir =
         [0x61, 0x08, 0x4F, 0x06, 0xFF, 0x54, 0x41, 0x43, 0x48, 0x4F, 0x61, 0x02, 0x4F, 0x09];
 
+    // No template at the top level: inside another tag, a stray 0x61 with malformed TLV, then a template.
+    private static readonly byte[] NestedDir =
+        [0x70, 0x0E, 0x61, 0x02, 0x4F, 0x09, 0x61, 0x08, 0x4F, 0x06, 0xFF, 0x54, 0x41, 0x43, 0x48, 0x4F];
+
     [Fact]
     public void ParsesDirApplicationsAndLabels()
     {
@@ -41,6 +45,8 @@ public class StandaloneParserTests
         Assert.Equal("TACHO", Assert.Single(modelApps).Label);
         Assert.Equal("innerTLV", Assert.Single(diagnostics.Warnings).Field);
         Assert.Equal("innerTLV", Assert.Single(models.Warnings).Field);
+        Assert.Equal("FF544143484F", Assert.Single(DirFile.Parse(NestedDir).Applications).AidHex);
+        Assert.Equal("FF544143484F", Assert.Single(Models.DirFile.Parse(NestedDir).Applications).AidHex);
         Assert.Throws<InvalidDataException>(() => new TlvReader([0x61, 0x85, 1, 2, 3, 4, 5]).EnumerateTopLevel().ToList());
     }
 
@@ -70,7 +76,7 @@ public class StandaloneParserTests
     [Fact]
     public void ParsesSpecificConditionRecords()
     {
-        byte[] data = [.. U32(1_000_000).Reverse(), 2, .. U32(2_000_000).Reverse(), 7, 0, 0];
+        byte[] data = [.. U32(1_000_000), 2, .. U32(2_000_000), 7, 0, 0];
 
         var records = SpecificConditionsFile.Parse(data, 5).Records;
 

@@ -143,18 +143,25 @@ public sealed class DirFile
                         byte[]? aidVal = null, labelVal = null, discVal = null;
                         int? prio = null;
 
-                        foreach (var (tt, vv) in r.EnumerateTopLevel())
+                        try
                         {
-                            switch (tt)
+                            foreach (var (tt, vv) in r.EnumerateTopLevel())
                             {
-                                case 0x4F: aidVal = vv; break;
-                                case 0x50: labelVal = vv; break;
-                                case 0x87:
-                                    int p2 = 0;
-                                    for (int k = 0; k < vv.Length; k++) p2 = (p2 << 8) | vv[k];
-                                    prio = p2; break;
-                                case 0x73: discVal = vv; break;
+                                switch (tt)
+                                {
+                                    case 0x4F: aidVal = vv; break;
+                                    case 0x50: labelVal = vv; break;
+                                    case 0x87:
+                                        int p2 = 0;
+                                        for (int k = 0; k < vv.Length; k++) p2 = (p2 << 8) | vv[k];
+                                        prio = p2; break;
+                                    case 0x73: discVal = vv; break;
+                                }
                             }
+                        }
+                        catch (InvalidDataException)
+                        {
+                            continue; // not a template: go on scanning
                         }
 
                         if (aidVal is not null)
