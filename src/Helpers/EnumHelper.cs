@@ -11,15 +11,15 @@ namespace ZalroTo.CardReader.Core.Helpers;
 internal static class EnumHelper
 {
     /// <summary>
-    /// Converts a text description (e.g. "My Vehicle Registration No")
-    /// back to the corresponding enum value.
+    /// Converts a text description (e.g. "My Vehicle Registration No") or a member name
+    /// back to the corresponding enum value, ignoring case.
     /// </summary>
     /// <typeparam name="T">The enum type to search.</typeparam>
-    /// <param name="description">The text label shown on the enum member's <see cref="DescriptionAttribute"/>.</param>
-    /// <returns>The matching enum value, or <c>default(T)</c> if no member has that description.</returns>
+    /// <param name="description">The text label shown on the enum member's <see cref="DescriptionAttribute"/>, or its name.</param>
+    /// <returns>The matching enum value, or <c>default(T)</c> if no member has that description or name.</returns>
     public static T? GetEnumValueByDescription<T>(this string description) where T : Enum
     {
-        return TryGetEnumValueByDescription<T>(description, out var result) ? result : default;
+        return TryGetEnumValueByDescription<T>(description, out var result, StringComparison.OrdinalIgnoreCase) ? result : default;
     }
 
     /// <summary>

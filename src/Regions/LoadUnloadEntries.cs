@@ -34,7 +34,7 @@ public class LoadUnloadEntries : BaseRegions.ElementaryRegion
 					0x01 => OperationType.Load,
 					0x02 => OperationType.Unload,
 					0x03 => OperationType.Both,
-					_ => OperationType.Load
+					_ => (OperationType)opRaw
 				};
 				var ts = reader.ReadTimeReal();
 				// Parse GNSS place record using EntryGNSSPlaceRecord then extract simple subset
