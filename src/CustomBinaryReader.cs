@@ -52,12 +52,13 @@ public class CustomBinaryReader : BinaryReader
     /// <summary>A code-page byte followed by a 13-byte string.</summary>
     public string ReadInternationalString() => ReadCodePageString(13);
 
-    /// <summary>An accuracy byte, then latitude and longitude as three bytes each.</summary>
+    /// <summary>An accuracy byte, then latitude and longitude as three signed bytes each.</summary>
     public GPSCoordinate ReadGPS()
     {
         var accuracy = ReadByte();
-        var latitude = ReadUInt24MsbFirst();
-        var longitude = ReadUInt24MsbFirst();
+        // Shifting the 24 bits to the top and back extends the sign, so south and west are negative.
+        var latitude = (int)(ReadUInt24MsbFirst() << 8) >> 8;
+        var longitude = (int)(ReadUInt24MsbFirst() << 8) >> 8;
         return new GPSCoordinate(accuracy, latitude, longitude);
     }
 

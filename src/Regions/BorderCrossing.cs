@@ -17,12 +17,13 @@ public class BorderCrossing : ElementaryRegion
     {
         try
         {
+            long end = reader.BaseStream.Position + Length;
             NewestRecordIndex = (ushort)reader.ReadUInt16MsbFirst();
             int max = RegionModel.GlobalHints.NoOfBorderCrossingRecords.GetValueOrDefault();
             int count = 0;
-            while ((max == 0 || count < max) && reader.BaseStream.Position < reader.BaseStream.Length)
+            while ((max == 0 || count < max) && reader.BaseStream.Position < end)
             {
-                long remaining = reader.BaseStream.Length - reader.BaseStream.Position;
+                long remaining = end - reader.BaseStream.Position;
                 if (remaining < 22) break; // minimum record size
                 byte countryLeft = reader.ReadByte();
                 byte countryEntered = reader.ReadByte();

@@ -50,7 +50,7 @@ namespace ZalroTo.CardReader.Core.Regions
             byte[] orderedData;
 
             // Unwrap the cyclic buffer so that records start with the oldest one.
-            if (dataLength > 0 && PointerNewestRecord < PointerOldestDayRecord && PointerOldestDayRecord <= dataLength)
+            if (dataLength > 0 && PointerOldestDayRecord > 0 && PointerOldestDayRecord <= dataLength)
             {
                 // Example: with 100 data bytes and the oldest record at 70, tailLength is 30, so
                 // bytes 70 to 99 move to the front and bytes 0 to 69 follow them.

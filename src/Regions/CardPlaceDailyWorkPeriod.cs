@@ -103,7 +103,8 @@ namespace ZalroTo.CardReader.Core.Regions
         {
             // The hint is read before any field, so it decides whether GNSS data follows the
             // odometer.
-            IsGen2 = RegionModel.GlobalHints.IsGen2v2Explicit;
+            IsGen2 = RegionModel.GlobalHints.Generation
+                is Common.Enums.CardGeneration.Gen2_V1 or Common.Enums.CardGeneration.Gen2_V2;
             EntryTime = reader.ReadTimeReal();
             EntryTypeWorkPeriod = reader.ReadByte();
             DailyWorkPeriodCountry = reader.ReadByte();

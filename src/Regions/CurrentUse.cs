@@ -28,9 +28,9 @@ namespace ZalroTo.CardReader.Core.Regions
         {
             SessionOpenTime = reader.ReadTimeReal();
             VehicleRegistrationNation = reader.ReadByte();
-            // Unlike VehicleRegistration, the number here is read as a plain 13-character string,
-            // and the nation is a single byte widened to uint.
-            VehicleRegistrationNumber = reader.ReadString(13);
+            // As in VehicleRegistration, the number is a code-page byte and 13 characters, and the
+            // nation is a single byte widened to uint.
+            VehicleRegistrationNumber = reader.ReadInternationalString();
         }
     }
 }

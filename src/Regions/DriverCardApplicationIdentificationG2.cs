@@ -22,7 +22,7 @@ public class DriverCardApplicationIdentificationG2 : ElementaryRegion
 
     protected override void ProcessInternalData(CustomBinaryReader reader)
     {
-        LengthOfFollowingData = reader.ReadByte();
+        LengthOfFollowingData = reader.ReadUInt16MsbFirst();
         NumberOfBorderCrossingRecords = reader.ReadUInt16MsbFirst();
         NumberOfLoadUnloadRecords = reader.ReadUInt16MsbFirst();
         NumberOfLoadTypeEntryRecords = reader.ReadUInt16MsbFirst();

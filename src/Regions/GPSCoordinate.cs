@@ -2,7 +2,7 @@ namespace ZalroTo.CardReader.Core.Regions;
 
 public class GPSCoordinate
 {
-    public GPSCoordinate(byte accuracy, uint latitude, uint longitude)
+    public GPSCoordinate(byte accuracy, int latitude, int longitude)
     {
         Accuracy = accuracy;
         Latitude = latitude / 60000.0;

@@ -91,16 +91,16 @@ internal sealed class CardBytes
             .Block(0x0505, 0, U16(0), U24(1000), U24(1250), Time(Day1.AddHours(8)), Time(Day1.AddHours(18)),
                 Registration(10, "K-AB 123"), Bcd2(17))
             .Block(0x0506, 0, B(0), Time(Day1.AddHours(8)), B(0, 28, 14), U24(1000))
-            .Block(0x0507, 0, Time(Day2.AddHours(7)), B(10), Text("K-AB 123", 13))
+            .Block(0x0507, 0, Time(Day2.AddHours(7)), Registration(10, "K-AB 123"))
             .Block(0x0508, 0, B(1), Time(Day2.AddHours(12)), Text("DE", 2), Text("DC00001234567800", 16),
                 Registration(10, "K-AB 123"), Time(Day1), Time(Day2))
             .Block(0x0501, 2, B(1), U16(0x0100), B(2, 1), U16(200), U16(1), U16(1), U16(2), U16(1), U16(1))
-            .Block(0x0525, 2, B(8), U16(1), U16(1), U16(1), U16(3))
+            .Block(0x0525, 2, U16(8), U16(1), U16(1), U16(1), U16(3))
             .Block(0x0522, 2, Time(Day2.AddHours(6)), B(1))
             .Block(0x0523, 2, U16(0), Time(Day1.AddHours(8)), B(0x21, 7), U32(0x01020304))
             .Block(0x0524, 2, U16(1),
                 Time(Day1.AddHours(8)), Time(Day1.AddHours(8)), Gps(1, 3_000_000, 600_000), U24(1000),
-                Time(Day2.AddHours(8)), Time(Day2.AddHours(8)), Gps(2, 3_060_000, 660_000), U24(1100))
+                Time(Day2.AddHours(8)), Time(Day2.AddHours(8)), Gps(2, -3_060_000, 660_000), U24(1100))
             .Block(0x0526, 2, U16(0), Time(Day1.AddHours(8)), B(1))
             .Block(0x0527, 2, U16(1), Time(Day1.AddHours(8)), B(0), Time(Day2.AddHours(8)), B(1))
             .Block(0x0528, 2, U16(0), B(10, 9), Time(Day2.AddHours(11)), Time(Day2.AddHours(11)), B(5),

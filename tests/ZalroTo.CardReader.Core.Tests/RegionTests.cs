@@ -7,15 +7,19 @@ namespace ZalroTo.CardReader.Core.Tests;
 public class RegionTests
 {
     [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void ReadsDailyActivityOldestFirstWithChainedChanges(bool wrapped)
+    [InlineData("unwrapped")]
+    [InlineData("wrapped")]
+    [InlineData("newest across the end")]
+    public void ReadsDailyActivityOldestFirstWithChainedChanges(string layout)
     {
         var oldest = DailyRecord(Day1, 1, (3, 480), (0, 600));
         var newest = DailyRecord(Day2, 2, (2, 420));
-        byte[] data = wrapped
-            ? [.. U16(newest.Length), .. U16(0), .. newest, .. oldest]
-            : [.. U16(0), .. U16(oldest.Length), .. oldest, .. newest];
+        byte[] data = layout switch
+        {
+            "wrapped" => [.. U16(newest.Length), .. U16(0), .. newest, .. oldest],
+            "newest across the end" => [.. U16(2), .. U16(2 + oldest.Length), .. newest[^2..], .. oldest, .. newest[..^2]],
+            _ => [.. U16(0), .. U16(oldest.Length), .. oldest, .. newest],
+        };
 
         var region = Identity().Block(0x0504, 0, data).Read().DriverActivityRegion;
 
@@ -26,6 +30,24 @@ public class RegionTests
         Assert.Equal(Day1.AddHours(8), changes[0].Start);
         Assert.Equal(changes[1].Start, changes[0].End);
         Assert.Equal(Day2, changes[1].End);
+    }
+
+    [Fact]
+    public void TheOlderActivityParserReadsItsOwnRegionOldestFirst()
+    {
+        // Regions.SubRegions reads the offsets and record lengths little-endian.
+        static byte[] Le(byte[] r) => [r[1], r[0], r[3], r[2], .. r[4..10], r[11], r[10], .. r[12..]];
+        var oldest = Le(DailyRecord(Day1, 1, (3, 480), (0, 600)));
+        var newest = Le(DailyRecord(Day2, 2, (2, 420)));
+        var card = Identity();
+        var start = card.ToArray().Length;
+        var bytes = card.Block(0x0504, 0, B(2, 0, 2 + oldest.Length, 0), newest[^2..], oldest, newest[..^2]).ToArray();
+        var reader = new CustomBinaryReader(new MemoryStream(bytes), false);
+        reader.BaseStream.Position = start;
+
+        var region = new Regions.SubRegions.CardDriverActivity(reader);
+
+        Assert.Equal([Day1, Day2], region.CardActivityDailyRecords.Select(r => r.RecordDate));
     }
 
     [Fact]
@@ -75,7 +97,7 @@ public class RegionTests
         Assert.Equal("Madrid", place.DailyWorkPeriodRegionName);
         Assert.Equal(1000u, place.VehicleOdometer);
         Assert.Equal(Day2.AddHours(7), card.CurrentUseRegion.SessionOpenTime);
-        Assert.Equal("K-AB 123     ", card.CurrentUseRegion.VehicleRegistrationNumber);
+        Assert.Equal("K-AB 123", card.CurrentUseRegion.VehicleRegistrationNumber);
         var control = card.ControlActivityDataRecordRegion;
         Assert.Equal(Day2.AddHours(12), control.ControlTime);
         Assert.Equal("DC00001234567800", control.ControlCardNumber);
@@ -86,6 +108,20 @@ public class RegionTests
     }
 
     [Fact]
+    public void ReadsTheGnssPartOfPlaceRecordsOnAGen2Card()
+    {
+        var places = Identity()
+            .Block(0x0501, 2, B(1), U16(0x0100), B(2, 1), U16(200), U16(1), U16(2), U16(1), U16(1), U16(1))
+            .Block(0x0506, 2, U16(1),
+                Time(Day1.AddHours(8)), B(0, 28, 14), U24(1000), Time(Day1.AddHours(8)), Gps(1, 3_000_000, 600_000),
+                Time(Day2.AddHours(8)), B(1, 28, 14), U24(1100), Time(Day2.AddHours(8)), Gps(1, 3_060_000, 660_000))
+            .Read().GetRegion<CardPlaceDailyWorkPeriod>().PlaceRecords;
+
+        Assert.Equal([(Day1.AddHours(8), 1000u), (Day2.AddHours(8), 1100u)], places.Select(p => (p.EntryTime, p.VehicleOdometer)));
+        Assert.Equal(51.0, places[1].EntryGNSSPlaceRecord.GeoCoordinates.Latitude);
+    }
+
+    [Fact]
     public void ReadsGen2LocationDataAndSumsItIntoGen2Extras()
     {
         var card = Sample().Read();
@@ -93,7 +129,7 @@ public class RegionTests
         var gnss = card.GnssPlacesRegion;
         Assert.Equal([1100u, 1000u], gnss.EnumerateNewestFirst().Select(r => r.Odometer));
         Assert.Equal([1000u, 1100u], gnss.EnumerateOldestFirst().Select(r => r.Odometer));
-        Assert.Equal(51.0, gnss.EnumerateNewestFirst().First().LatitudeDeg);
+        Assert.Equal(-51.0, gnss.EnumerateNewestFirst().First().LatitudeDeg); // southern hemisphere
         Assert.Equal(AuthStatus.Authenticated, ((PlacesAuthentication)card.PlacesAuthenticationRegion).Records[0].AuthenticationStatus);
         Assert.Equal(
             [AuthStatus.Authenticated, AuthStatus.NotAuthenticated],
@@ -110,6 +146,21 @@ public class RegionTests
         Assert.Equal((1, 1, 1, 2, 2), (extras.BorderCrossingsCount, extras.LoadUnloadCount, extras.LoadTypeEntriesCount, extras.GnssPlacesCount, extras.GnssPlacesAuthCount));
         Assert.True(extras.ContainsAuthenticationRecords);
         Assert.Equal([7, 8, 9], extras.VuConfigurationBlob);
+    }
+
+    [Fact]
+    public void ReadsBorderCrossingsOnlyToTheirRegionEnd()
+    {
+        var card = Identity()
+            .Block(0x0525, 2, U16(8), U16(5), U16(1), U16(1), U16(3)) // 5 crossings declared, 1 held
+            .Block(0x0528, 2, U16(0), B(10, 9), Time(Day2.AddHours(11)), Time(Day2.AddHours(11)), B(5),
+                B(1, 2, 3, 4, 5, 6), B(1), U32(1200))
+            .Block(0x0529, 2, U16(0), B(2), Time(Day2.AddHours(10)), Time(Day2.AddHours(10)),
+                Gps(3, 3_000_000, 600_000), B(1), U24(1150))
+            .Read();
+
+        Assert.Single(card.BorderCrossingRegion.Records);
+        Assert.Equal(1150u, Assert.Single(card.LoadUnloadEntriesRegion.Records).VehicleOdometerKm);
     }
 
     [Fact]

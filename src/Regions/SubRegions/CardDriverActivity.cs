@@ -1,6 +1,6 @@
 /*
  * Parses the driver activity file: a four-byte header of two little-endian offsets, followed by a
- * cyclic area of daily records. When the newest offset lies before the oldest, the area is rotated
+ * cyclic area of daily records. When the oldest offset is not at the start, the area is rotated
  * so that records run oldest first, and the newest offset is moved to match. GetLatest parses the
  * newest record without disturbing the read position. The main loop then reads records in order
  * until one has the same daily presence counter, filling CardActivityDailyRecords.
@@ -33,12 +33,12 @@ public class CardDriverActivity : ElementaryRegion
         PointerNewestRecord = reader.ReadUInt16LE();
 
         // Read the full data content to handle wraparound if needed
-        reader.BaseStream.Position = 0;
-        // Rewinds to the start of the stream, so fullData holds the header plus the whole cyclic
-        // area; this requires a seekable stream.
-        var fullData = reader.ReadBytes((int)reader.BaseStream.Length);
+        reader.BaseStream.Position -= 4;
+        // Steps back over the two offsets, so fullData holds the header plus the whole cyclic
+        // area of this region; this requires a seekable stream.
+        var fullData = reader.ReadBytes((int)Length);
 
-        // Check if data needs to be unwrapped - when newest < oldest, data wraps around
+        // Check if data needs to be unwrapped - when the oldest record is not at the start
         var unwrappedData = fullData;
         var newestRecordPointer = PointerNewestRecord;
 
@@ -49,7 +49,7 @@ public class CardDriverActivity : ElementaryRegion
 
         var cyclicDataLength = fullData.Length - 4;
 
-        if (cyclicDataLength > 0 && PointerNewestRecord < PointerOldestDayRecord && PointerOldestDayRecord <= cyclicDataLength)
+        if (cyclicDataLength > 0 && PointerOldestDayRecord > 0 && PointerOldestDayRecord <= cyclicDataLength)
         {
             // Data wraps around: reorder so oldest record starts right after header
             int cyclicStart = (int)PointerOldestDayRecord;
@@ -69,8 +69,8 @@ public class CardDriverActivity : ElementaryRegion
             unwrappedData = reordered;
             // Example: with a 100-byte area, oldest 70 and newest 20, tailLength is 30. Bytes
             // 70–99 move to the front, followed by bytes 0–69, and the newest record at old offset
-            // 20 now sits at 30 + 20 = 50.
-            newestRecordPointer = (uint)(tailLength + PointerNewestRecord);
+            // 20 now sits at 30 + 20 = 50; a newest record at 90 sits at (30 + 90) % 100 = 20.
+            newestRecordPointer = (uint)((tailLength + PointerNewestRecord) % cyclicDataLength);
         }
 
         // A newest offset outside the cyclic area leaves CardActivityDailyRecords empty.

@@ -1,6 +1,6 @@
 /*
  * Reads a GNSS position entry: a TimeReal timestamp followed by the coordinates that ReadGPS turns
- * into a GPSCoordinate. PlaceRecord reads this entry only when the Gen2v2 hint is set.
+ * into a GPSCoordinate. PlaceRecord reads this entry only when the hint names a Gen2 card.
  */
 using ZalroTo.CardReader.Core.Regions.BaseRegions;
 

@@ -6,7 +6,7 @@ namespace ZalroTo.CardReader.Core.Regions.SubRegions;
 
 public class GPSCoordinate
 {
-    public GPSCoordinate(byte accuracy, uint latitude, uint longitude)
+    public GPSCoordinate(byte accuracy, int latitude, int longitude)
     {
         Accuracy = accuracy;
         Latitude = latitude / 60000d;

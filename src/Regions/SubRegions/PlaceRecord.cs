@@ -1,6 +1,6 @@
 /*
  * Reads a place entry: the entry time, entry type, country and region bytes, a 24-bit odometer
- * and, when the global Gen2v2 hint is set, a GNSS sub-record. Computed properties turn the raw
+ * and, when the global hint names a Gen2 card, a GNSS sub-record. Computed properties turn the raw
  * codes into an entry type name, the country's ISO code and display name, and a region name that
  * is given only for Spain.
  */
@@ -59,7 +59,7 @@ public class PlaceRecord : BaseSubRegion
         // The flag is read from GlobalHints at parse time, so it must be set before records are
         // read. It decides whether the GNSS bytes belong to this record, and therefore where the
         // next record starts.
-        IsGen2 = GlobalHints.IsGen2v2Explicit;
+        IsGen2 = GlobalHints.Generation is CardGeneration.Gen2_V1 or CardGeneration.Gen2_V2;
 
         EntryTime = reader.ReadTimeReal();
 
