@@ -41,7 +41,7 @@ public class CustomBinaryReader : BinaryReader
     }
 
     /// <summary>Reads <paramref name="length"/> BCD bytes as one number.</summary>
-    public uint ReadBCDString(int length) => BCDHelper.ToBcdString(ReadExactly(length));
+    public uint ReadBCDString(int length) => BCDHelper.BcdToUInt(ReadExactly(length));
 
     /// <summary>Reads <paramref name="length"/> bytes as text, padding included.</summary>
     public string ReadString(int length) => Encoding.Latin1.GetString(ReadExactly(length));

@@ -144,10 +144,10 @@ public class DriverCardProcessor : IDriverCardProcessor
             GnssPlacesAuthCount = _orderedDescriptors.Select(d => d.ParsedRegion).OfType<GNSSPlacesAuthentication>().Sum(g => g.Records?.Count ?? 0)
         };
 
-        var vuConfigurationLine = _orderedDescriptors.Select(d => d.ParsedRegion).OfType<VuConfiguration>().FirstOrDefault();
-        if (vuConfigurationLine != null)
+        var vuConfiguration = _orderedDescriptors.Select(d => d.ParsedRegion).OfType<VuConfiguration>().FirstOrDefault();
+        if (vuConfiguration != null)
         {
-            extras.VuConfigurationBlob = vuConfigurationLine.Payload;
+            extras.VuConfigurationBlob = vuConfiguration.Payload;
         }
 
         appIdentDesc.Gen2 = extras;

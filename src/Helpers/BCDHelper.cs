@@ -37,7 +37,7 @@ internal static class BCDHelper
     /// <exception cref="ArgumentException">
     /// Thrown if <paramref name="input"/> is null, empty, or exceeds 4 bytes
     /// </exception>
-    public static uint ToBcdString(byte[] input)
+    public static uint BcdToUInt(byte[] input)
     {
         if (input == null || input.Length == 0)
             throw new ArgumentException("Input BCD array cannot be null or empty.");

@@ -10,8 +10,8 @@ public abstract class GlobalValues
     public const string NumberOfGnssRecords = "NumberOfGNSSRecords";
     public const string NumberOfSpecificConditionRecords = "NumberOfSpecificConditionRecords";
     public const string NumberOfBorderCrossingRecords = "NumberOfBorderCrossingRecords";
-    public const string NumberOfLoadUnloadRecords = "Number0fLoadUnloadRecords";
-    public const string NumberOfLoadTypeEntryRecords = "Number0fLoadTypeEntryRecords";
+    public const string NumberOfLoadUnloadRecords = "NumberOfLoadUnloadRecords";
+    public const string NumberOfLoadTypeEntryRecords = "NumberOfLoadTypeEntryRecords";
     public const string VuConfigurationLengthRange = "VuConfigurationLengthRange";
     public const string NumberOfCardVehicleUnitRecords = "NumberOfCardVehicleUnitRecords";
     public const string CardStructureVersion = "CardStructureVersion";

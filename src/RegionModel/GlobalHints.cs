@@ -74,15 +74,15 @@ public static class GlobalHints
     /// <summary>Global load/unload record count.</summary>
     public static int? NoOfLoadUnloadRecords
     {
-        get => ReadInt("Number0fLoadUnloadRecords");
-        set => WriteInt("Number0fLoadUnloadRecords", value);
+        get => ReadInt("NumberOfLoadUnloadRecords");
+        set => WriteInt("NumberOfLoadUnloadRecords", value);
     }
 
     /// <summary>Global load type entry record count.</summary>
     public static int? NoOfLoadTypeEntryRecords
     {
-        get => ReadInt("Number0fLoadTypeEntryRecords");
-        set => WriteInt("Number0fLoadTypeEntryRecords", value);
+        get => ReadInt("NumberOfLoadTypeEntryRecords");
+        set => WriteInt("NumberOfLoadTypeEntryRecords", value);
     }
 
     /// <summary>EF_Application_Identification VuConfLengthRange.</summary>

@@ -63,13 +63,13 @@ namespace ZalroTo.CardReader.Core.Regions
             // The 4-byte serial number is big-endian. The BCD month-year value is read before the
             // type and manufacturer code but is split into its parts only afterwards.
             SerialNumber = reader.ReadUInt32MsbFirst();
-            var tmp = reader.ReadBCDString(2);
+            var bcdDate = reader.ReadBCDString(2);
             Type = reader.ReadByte();
             ManufacturerCode = reader.ReadByte();
             // The BCD value holds month then year as four decimal digits, so 1223 gives Month 12
             // and Year 23.
-            Year = (byte)(tmp % 100);
-            Month = (byte)(tmp / 100);
+            Year = (byte)(bcdDate % 100);
+            Month = (byte)(bcdDate / 100);
         }
     }
 

@@ -94,12 +94,12 @@ public class DirFile
             {
                 if (span[i] == 0x61)
                 {
-                    int L = span[i + 1];
-                    if (L < 0) continue;
-                    if (i + 2 + L <= span.Length)
+                    int len = span[i + 1];
+                    if (len < 0) continue;
+                    if (i + 2 + len <= span.Length)
                     {
-                        var inner = new byte[L];
-                        Array.Copy(span, i + 2, inner, 0, L);
+                        var inner = new byte[len];
+                        Array.Copy(span, i + 2, inner, 0, len);
                         var itlv = new TlvReader(inner);
                         byte[]? aidBytes = null; byte[]? labelBytes = null; int? pri = null; byte[]? disc = null;
                         try
@@ -126,7 +126,7 @@ public class DirFile
                             }
                             apps.Add(new DirApplication(aidHex, label, pri, disc));
                             // skip past this template to avoid duplicates
-                            i += 2 + L - 1;
+                            i += 2 + len - 1;
                         }
                     }
                 }

@@ -108,13 +108,13 @@ public class CardDriverActivity : ElementaryRegion
         }
     }
 
-    private static CardActivityDailyRecord GetLatest(uint pointerOldestDayRecord, CustomBinaryReader reader)
+    private static CardActivityDailyRecord GetLatest(uint pointerNewestRecord, CustomBinaryReader reader)
     {
         // Saves and then restores the position, so the caller's sequential reading continues where
         // it was.
         var current = reader.BaseStream.Position;
 
-        reader.BaseStream.Position = pointerOldestDayRecord + 4;
+        reader.BaseStream.Position = pointerNewestRecord + 4;
 
         var latestRecord = new CardActivityDailyRecord(reader);
 
