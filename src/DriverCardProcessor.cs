@@ -201,7 +201,7 @@ public class DriverCardProcessor : IDriverCardProcessor
     {
         try
         {
-            int length = (int)_reader.ReadUInt16MsbFirst();
+            int length = _reader.ReadUInt16MsbFirst();
             if (length > 0 && length < 10000) // Sanity check
             {
                 _reader.BaseStream.Seek(length, SeekOrigin.Current);

@@ -155,8 +155,8 @@ public static class DriverCardDocumentMapper
                     StartUtc : start,
                     EndUtc   : end,
                     ActivityType: aci.Activity,
-                    Slot     : (int)aci.Slot,
-                    Status   : (int)aci.Status,
+                    Slot     : aci.Slot,
+                    Status   : aci.Status,
                     Inserted : aci.Inserted));
             }
         }
@@ -215,9 +215,9 @@ public static class DriverCardDocumentMapper
                 RegistrationNumber: reg?.VehicleRegistrationNumber ?? "UNKNOWN",
                 FirstUseUtc : veh.VehicleFirstUse,
                 LastUseUtc  : veh.VehicleLastUse,
-                OdometerBegin: (long)veh.VehicleOdometerBegin,
-                OdometerEnd : (long)veh.VehicleOdometerEnd,
-                DistanceKm  : (long)veh.Distance,
+                OdometerBegin: veh.VehicleOdometerBegin,
+                OdometerEnd : veh.VehicleOdometerEnd,
+                DistanceKm  : veh.Distance,
                 Vin         : string.IsNullOrEmpty(vin) ? null : vin));
         }
 
@@ -273,7 +273,7 @@ public static class DriverCardDocumentMapper
                 Date             : rec.TimeStampUtc,
                 Latitude         : gps.Latitude,
                 Longitude        : gps.Longitude,
-                Accuracy         : (ushort)gps.Accuracy));
+                Accuracy         : gps.Accuracy));
         }
 
         return result;
@@ -313,8 +313,8 @@ public static class DriverCardDocumentMapper
                 Date        : rec.TimeStampUtc,
                 Latitude    : gps.Latitude,
                 Longitude   : gps.Longitude,
-                Accuracy    : (ushort)gps.Accuracy,
-                Odometer    : (long)rec.Odometer,
+                Accuracy    : gps.Accuracy,
+                Odometer    : rec.Odometer,
                 EngineRunningTime: TimeSpan.Zero));
         }
 

@@ -18,7 +18,7 @@ public class BorderCrossing : ElementaryRegion
         try
         {
             long end = reader.BaseStream.Position + Length;
-            NewestRecordIndex = (ushort)reader.ReadUInt16MsbFirst();
+            NewestRecordIndex = reader.ReadUInt16MsbFirst();
             int max = RegionModel.GlobalHints.NoOfBorderCrossingRecords.GetValueOrDefault();
             int count = 0;
             while ((max == 0 || count < max) && reader.BaseStream.Position < end)

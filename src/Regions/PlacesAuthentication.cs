@@ -19,7 +19,7 @@ namespace ZalroTo.CardReader.Core.Regions
         protected override void ProcessInternalData(CustomBinaryReader reader)
         {
             var capacity = GlobalHints.NoOfPlacesAuthenticationRecords ?? 0;
-            NewestRecordIndex = (ushort)reader.ReadUInt16MsbFirst();
+            NewestRecordIndex = reader.ReadUInt16MsbFirst();
             _records.Clear();
 
             // Clamp configured capacity between 0 and 10,000
@@ -54,7 +54,7 @@ namespace ZalroTo.CardReader.Core.Regions
             // Normalize NewestRecordIndex if out of range
             if (capacity > 0 && NewestRecordIndex >= capacity)
             {
-                Diagnostics?.Warn(GetType().Name, "NewestRecordIndex", (byte)0, $"NewestRecordIndex {NewestRecordIndex} >= capacity {capacity}; normalizing with modulo");
+                Diagnostics?.Warn(GetType().Name, "NewestRecordIndex", 0, $"NewestRecordIndex {NewestRecordIndex} >= capacity {capacity}; normalizing with modulo");
                 NewestRecordIndex = (ushort)(NewestRecordIndex % Math.Max(1, capacity));
             }
         }

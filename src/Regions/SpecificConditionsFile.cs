@@ -16,7 +16,7 @@ namespace ZalroTo.CardReader.Core.Regions
             for (int i = 0; i < capacity; i++)
             {
                 if (offset + 5 > (data?.Length ?? 0)) break;
-                uint ts = (uint)(((uint)(data![offset + 0]) << 24) | ((uint)(data![offset + 1]) << 16) | ((uint)(data![offset + 2]) << 8) | data![offset + 3]);
+                uint ts = ((uint)(data![offset + 0]) << 24) | ((uint)(data![offset + 1]) << 16) | ((uint)(data![offset + 2]) << 8) | data![offset + 3];
                 DateTime timeStampUtc = DateTimeOffset.FromUnixTimeSeconds(ts).UtcDateTime;
                 byte typeByte = data![offset + 4];
                 var type = typeByte switch

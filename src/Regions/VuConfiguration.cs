@@ -38,7 +38,7 @@ namespace ZalroTo.CardReader.Core.Regions
             if (remainingAfterHeader >= 2)
             {
                 long payloadStart = reader.BaseStream.Position;
-                var declaredLength = (ushort)reader.ReadUInt16MsbFirst();
+                var declaredLength = reader.ReadUInt16MsbFirst();
                 var remainingAfterLength = reader.BaseStream.Length - reader.BaseStream.Position;
 
                 if (declaredLength <= remainingAfterLength)

@@ -21,7 +21,7 @@ namespace ZalroTo.CardReader.Core.Regions.BaseRegions
             if (remainingAfterFid < 3)
             {
                 // Not enough bytes for RegionType + RegionLength (UInt16)
-                try { Diagnostics?.Warn(nameof(ElementaryRegion), "Header", (byte)0, $"Insufficient bytes for region header at position {Reader.BaseStream.Position}; remaining={remainingAfterFid}"); } catch { }
+                try { Diagnostics?.Warn(nameof(ElementaryRegion), "Header", 0, $"Insufficient bytes for region header at position {Reader.BaseStream.Position}; remaining={remainingAfterFid}"); } catch { }
                 RegionType = 0;
                 RegionLength = 0; // Zero-length region; payload will be empty
                 Name = EnumHelper.GetEnumValueByDescription<FID>(Fid).ToString();
