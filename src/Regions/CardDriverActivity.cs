@@ -103,7 +103,6 @@ namespace ZalroTo.CardReader.Core.Regions
             DailyPresenceCounter = reader.ReadBCDString(2);
             DayDistance = reader.ReadUInt16MsbFirst();
 
-            var recordDate = RecordDate;
             // RecordLength includes the 12-byte header and each change takes 2 bytes, so a length
             // of 20 gives 4 changes. The subtraction is unsigned, so a length of 8 wraps to a huge
             // count, which the 1024 limit rejects.
@@ -117,7 +116,7 @@ namespace ZalroTo.CardReader.Core.Regions
             ActivityChangeInfoRegions = new ActivityChangeInfo[changeCount];
             for (int i = 0; i < changeCount; i++)
             {
-                ActivityChangeInfoRegions[i] = new ActivityChangeInfo(reader, recordDate);
+                ActivityChangeInfoRegions[i] = new ActivityChangeInfo(reader, RecordDate);
 
                 // Each activity ends where the next one starts.
                 if (i > 0)

@@ -85,7 +85,7 @@ namespace ZalroTo.CardReader.Core.Regions
 
         protected override void ProcessInternalData(CustomBinaryReader reader)
         {
-            SerialNumber = reader.ReadString(8);
+            SerialNumber = reader.ReadString(_length);
         }
     }
 

@@ -89,17 +89,16 @@ public class DirFile
         // This catches cases where template is nested inside other TLV containers and wasn't matched
         if (apps.Count == 0)
         {
-            var span = data;
-            for (int i = 0; i + 2 < span.Length; i++)
+            for (int i = 0; i + 2 < data.Length; i++)
             {
-                if (span[i] == 0x61)
+                if (data[i] == 0x61)
                 {
-                    int len = span[i + 1];
+                    int len = data[i + 1];
                     if (len < 0) continue;
-                    if (i + 2 + len <= span.Length)
+                    if (i + 2 + len <= data.Length)
                     {
                         var inner = new byte[len];
-                        Array.Copy(span, i + 2, inner, 0, len);
+                        Array.Copy(data, i + 2, inner, 0, len);
                         var itlv = new TlvReader(inner);
                         byte[]? aidBytes = null; byte[]? labelBytes = null; int? pri = null; byte[]? disc = null;
                         try
@@ -137,15 +136,14 @@ public class DirFile
         // Ultra-fallback: direct pattern 61 08 4F 06 FF ... anywhere in data (including inside other tags)
         if (apps.Count == 0 && data != null && data.Length >= 10)
         {
-            var span = data;
-            for (int i = 0; i + 10 <= span.Length; i++)
+            for (int i = 0; i + 10 <= data.Length; i++)
             {
                 // 61 08 4F 06 FF....(6 bytes AID)
-                if (span[i] == 0x61 && span[i+1] == 0x08 && span[i+2] == 0x4F && span[i+3] == 0x06 && span[i+4] == 0xFF)
+                if (data[i] == 0x61 && data[i+1] == 0x08 && data[i+2] == 0x4F && data[i+3] == 0x06 && data[i+4] == 0xFF)
                 {
-                    if (i + 10 > span.Length) break;
+                    if (i + 10 > data.Length) break;
                     var aid = new byte[6];
-                    Array.Copy(span, i + 4, aid, 0, 6);
+                    Array.Copy(data, i + 4, aid, 0, 6);
                     var aidHex = BitConverter.ToString(aid).Replace("-", "");
                     // Map known labels
                     string label = string.Empty;

@@ -11,11 +11,9 @@ public class ExtendedLength : ElementaryRegion
 
     protected override void ProcessInternalData(CustomBinaryReader reader)
     {
-        long startPos = reader.BaseStream.Position;
-        int attempt = (int)(Length - (reader.BaseStream.Position - startPos));
-        if (attempt > 0)
+        if (Length > 0)
         {
-            RawData = reader.ReadBytes(attempt);
+            RawData = reader.ReadBytes((int)Length);
         }
     }
 

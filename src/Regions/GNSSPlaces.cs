@@ -77,8 +77,7 @@ public class GNSSPlaces : ElementaryRegion
     internal IEnumerable<GnssPlaceRecord> EnumerateOldestFirst()
     {
         if (_records.Count == 0) yield break;
-        int start = _records.Count == 0 ? 0 : (int)((NewestRecordIndex + 1u) % _records.Count);
-        int idx = start;
+        int idx = _records.Count == 0 ? 0 : (int)((NewestRecordIndex + 1u) % _records.Count);
         for (int i = 0; i < _records.Count; i++)
         {
             yield return _records[idx];

@@ -91,8 +91,7 @@ namespace ZalroTo.CardReader.Core.Regions
 				yield break;
 
 			// Timeline starts after newest and goes cyclically.
-			var start = (_records.Count == 0) ? 0 : (NewestRecordIndex + 1) % _records.Count;
-			int idx = start;
+			int idx = (_records.Count == 0) ? 0 : (NewestRecordIndex + 1) % _records.Count;
 			for (int i = 0; i < _records.Count; i++)
 			{
 				yield return _records[idx];

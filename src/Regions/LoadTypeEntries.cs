@@ -73,8 +73,7 @@ public class LoadTypeEntries : BaseRegions.ElementaryRegion
 	{
 		if (_records.Count == 0)
 			yield break;
-		var start = (_records.Count == 0) ? 0 : (NewestRecordIndex + 1) % _records.Count;
-		var idx = start;
+		var idx = (_records.Count == 0) ? 0 : (NewestRecordIndex + 1) % _records.Count;
 		for (int i = 0; i < _records.Count; i++)
 		{
 			yield return _records[idx];

@@ -63,8 +63,7 @@ namespace ZalroTo.CardReader.Core.Regions
         {
             if (_records.Count == 0) yield break;
             // Normalize pointer defensively
-            var newest = NewestRecordIndex % _records.Count;
-            int idx = newest;
+            int idx = NewestRecordIndex % _records.Count;
             for (int i = 0; i < _records.Count; i++)
             {
                 yield return _records[idx];
@@ -75,8 +74,7 @@ namespace ZalroTo.CardReader.Core.Regions
         internal IEnumerable<PlaceAuthStatusRecord> EnumerateOldestFirst()
         {
             if (_records.Count == 0) yield break;
-            var oldest = _records.Count == 0 ? 0 : (NewestRecordIndex + 1) % _records.Count;
-            int idx = oldest;
+            int idx = _records.Count == 0 ? 0 : (NewestRecordIndex + 1) % _records.Count;
             for (int i = 0; i < _records.Count; i++)
             {
                 yield return _records[idx];

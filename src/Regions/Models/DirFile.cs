@@ -128,16 +128,15 @@ public sealed class DirFile
         // to a pragmatic scan: search for embedded 0x61 containers and extract AID/label from them.
         if (apps.Count == 0)
         {
-            var b = data;
-            for (int i = 0; i + 2 < b.Length; i++)
+            for (int i = 0; i + 2 < data.Length; i++)
             {
-                if (b[i] == 0x61)
+                if (data[i] == 0x61)
                 {
-                    int len = b[i + 1];
-                    if (len >= 0 && i + 2 + len <= b.Length)
+                    int len = data[i + 1];
+                    if (len >= 0 && i + 2 + len <= data.Length)
                     {
                         var inner = new byte[len];
-                        Array.Copy(b, i + 2, inner, 0, len);
+                        Array.Copy(data, i + 2, inner, 0, len);
                         var r = new TlvReader(inner);
 
                         byte[]? aidVal = null, labelVal = null, discVal = null;
@@ -182,15 +181,14 @@ public sealed class DirFile
         // 61 08 4F 06 AID(6) [ ... ] and synthesize DirApplication entries.
         if (apps.Count == 0 && data is not null && data.Length >= 10)
         {
-            var b = data;
-            for (int i = 0; i + 10 <= b.Length; i++)
+            for (int i = 0; i + 10 <= data.Length; i++)
             {
-                if (b[i] == 0x61 && b[i + 1] == 0x08 && b[i + 2] == 0x4F && b[i + 3] == 0x06 && b[i + 4] == 0xFF)
+                if (data[i] == 0x61 && data[i + 1] == 0x08 && data[i + 2] == 0x4F && data[i + 3] == 0x06 && data[i + 4] == 0xFF)
                 {
                     // parse 6-byte AID
-                    if (i + 10 > b.Length) break;
+                    if (i + 10 > data.Length) break;
                     var aidBytes = new byte[6];
-                    Array.Copy(b, i + 4, aidBytes, 0, 6);
+                    Array.Copy(data, i + 4, aidBytes, 0, 6);
                     string aidHex = BitConverter.ToString(aidBytes).Replace("-", "");
                     // try to recognize known labels based on suffix
                     string label = string.Empty;

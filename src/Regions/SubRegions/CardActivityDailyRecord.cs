@@ -40,7 +40,6 @@ public class CardActivityDailyRecord : BaseSubRegion
         DayDistance = reader.ReadUInt16LE();
 
 
-        var recordDate = RecordDate;
         // Each change takes two bytes after the 12 header bytes, so RecordLength 20 gives 4
         // changes. RecordLength is unsigned, so a value below 12 wraps to a huge count, which the
         // check below rejects.
@@ -57,8 +56,7 @@ public class CardActivityDailyRecord : BaseSubRegion
 
         for (int i = 0; i < numberOfActivityChanges; i++)
         {
-            var item = new ActivityChangeInfo(reader, recordDate);
-            ActivityChangeInfoRegions[i] = item;
+            ActivityChangeInfoRegions[i] = new ActivityChangeInfo(reader, RecordDate);
 
 
             if (i > 0 && i < numberOfActivityChanges)
