@@ -15,8 +15,8 @@ namespace ZalroTo.CardReader.Core;
 public class DriverCardProcessor : IDriverCardProcessor
 {
     // Store all parsed regions in card order, with linkage to any certificates.
-    private readonly System.Collections.Generic.List<RegionDescriptor> _orderedDescriptors = new System.Collections.Generic.List<RegionDescriptor>();
-    private readonly System.Collections.Generic.Dictionary<RegionKey, RegionDescriptor> _descriptorIndex = new System.Collections.Generic.Dictionary<RegionKey, RegionDescriptor>();
+    private readonly List<RegionDescriptor> _orderedDescriptors = new List<RegionDescriptor>();
+    private readonly Dictionary<RegionKey, RegionDescriptor> _descriptorIndex = new Dictionary<RegionKey, RegionDescriptor>();
     private readonly CustomBinaryReader _reader;
     private readonly ParseContext _context;
 
@@ -30,7 +30,7 @@ public class DriverCardProcessor : IDriverCardProcessor
 
     public ICollection<ElementaryRegion> Data()
     {
-        var allRegions = new System.Collections.Generic.List<ElementaryRegion>();
+        var allRegions = new List<ElementaryRegion>();
         allRegions.AddRange(_orderedDescriptors.Select(d => d.ParsedRegion));
         return allRegions;
     }

@@ -37,7 +37,7 @@ public record DriverCardDocument(
         CardHolderIdentity holder,
         DriverLicense license,
         DateTime lastDownloadUtc)
-        : this(driverCardId, driverId, card, holder, license, lastDownloadUtc, Array.Empty<ActivityInterval>(), Array.Empty<Documents.CardEventRecord>(), Array.Empty<Documents.VehicleUseRecord>(), null, null)
+        : this(driverCardId, driverId, card, holder, license, lastDownloadUtc, Array.Empty<ActivityInterval>(), Array.Empty<CardEventRecord>(), Array.Empty<VehicleUseRecord>(), null, null)
     {
     }
 }

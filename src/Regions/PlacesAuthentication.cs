@@ -11,7 +11,7 @@ namespace ZalroTo.CardReader.Core.Regions
     {
         internal ushort NewestRecordIndex { get; private set; }
         private readonly List<PlaceAuthStatusRecord> _records = new();
-        internal System.Collections.Generic.IReadOnlyList<PlaceAuthStatusRecord> Records => _records;
+        internal IReadOnlyList<PlaceAuthStatusRecord> Records => _records;
         public PlacesAuthentication(CustomBinaryReader reader) : base(reader)
         {
         }
